@@ -1,0 +1,246 @@
+using Uteis.Comum;
+
+using ConexoesDBODBC;
+using System;
+
+namespace Uteis.Comum
+{
+    /// <summary>
+    /// Classe agregadora de mecanismos de controle e execução cíclica de processo por Thread,
+    /// implementando a base de conexão com aplicação
+    /// </summary>
+    public abstract class ThreadBaseConexao : ThreadBase
+    {
+        #region <Propriedades>
+
+        /// <summary>
+        /// Indica se a conexão é suportada em todo ciclo do process.
+        /// Caso false, a conexão é efetuada apenas no inicio da execução da thread e desconectada ao final do processo.
+        /// </summary>
+        protected bool ibConectaNoCiclo { get; set; }
+
+        /// <summary>
+        /// A new instance from criaClasseConexao is assigned on each connect. The field is null
+        /// after desconectar.
+        /// </summary>
+        protected ConexaoBanco iConexao { get; set; }
+
+        protected String isConexao { get; set; }
+
+        protected String isUsuario { get; set; }
+
+        protected String isSenha { get; set; }
+
+        protected int iiOrigemLog { get; set; }
+
+        #endregion
+
+        #region <Métodos>
+
+        public ThreadBaseConexao() : base() { }
+
+        public ThreadBaseConexao(String asNomeThread) : base(asNomeThread) { }
+
+        public ThreadBaseConexao(String asNomeThread, int aiOrigemLog)
+            : base(asNomeThread)
+        { 
+            this.iiOrigemLog = aiOrigemLog; 
+        }
+
+        /// <summary>
+        /// Procedimento de inicialização.
+        /// </summary>
+        protected override void inicializa()
+        {
+            base.inicializa();
+
+            this.ibConectaNoCiclo = false;
+        }
+
+        protected virtual void depoisConexao()
+        {
+
+        }
+
+        protected virtual void depoisPrimeiraConexao()
+        {
+
+        }
+
+        /// <summary>
+        /// Logs first, so the entry is written before the base class may start a restarted thread.
+        /// </summary>
+        protected override void acoesExcecao(Exception ex)
+        {
+            inserirLogThread("Exceção na Thread", ex);
+
+            base.acoesExcecao(ex);
+        }
+
+        /// <summary>
+        /// Procedimento chamado para executar o processo da Thread.
+        /// </summary>
+        protected override void executar()
+        {
+            try
+            {
+                // Also set here, so the flag is true for the whole run of the thread.
+                this.ibThreadExecutando = true;
+
+                antesExecutar();
+
+                // When ibConectaNoCiclo is false there is one connection for the whole run and
+                // both hooks run once. When it is true, each cycle connects and disconnects.
+                if (this.ibConectaNoCiclo == false)
+                {
+                    conectar();
+
+                    depoisConexao();
+                    depoisPrimeiraConexao();
+                }
+
+                if (this.ibThreadReiniciando)
+                {
+                    aguardar();
+
+                    this.ibThreadReiniciando = false;
+                }
+
+                while (!this.ibPararThread)
+                {
+                    if (this.ibConectaNoCiclo == true)
+                    {
+                        conectar();
+                        depoisConexao();
+                        // depoisPrimeiraConexao runs only on the first cycle of a run. The flag is
+                        // reset in finally, so a restarted thread calls it again.
+                        if(!this.ibPrimeiraConexao)
+                        {
+                            this.ibPrimeiraConexao = true;
+                            depoisPrimeiraConexao();
+                        }
+                    }
+
+                    if (this.isProcessar())
+                    {
+                        antesProcessoThread();
+                        this.processoThread();
+                    }
+
+                    // Disconnects before the single-run break and before the wait, so no
+                    // connection is held while sleeping.
+                    if (this.ibConectaNoCiclo == true)
+                    {
+                        desconectar();
+                    }
+
+                    if(this.ibExecucaoUnica)
+                    {
+                        break;
+                    }
+
+                    aguardar();
+                }
+
+                depoisExecutar();
+            }
+            catch (Exception ex)
+            {
+                acoesExcecao(ex);
+            }
+            finally
+            {
+                // In per-run mode the connection is closed here on every exit path, including an
+                // exception.
+                if (this.ibConectaNoCiclo == false)
+                    desconectar();
+                else
+                    this.ibPrimeiraConexao = false;
+
+                if (!this.ibThreadReiniciando)
+                {
+                    this.ibThreadExecutando = false;
+                }
+            }
+        }
+
+        private void conectar()
+        {
+            // Each call creates a new ConexaoBanco and replaces the previous reference.
+            iConexao = criaClasseConexao();
+
+            // Reconnection stays on until pararThreadAguardarFinalizacao sets ibAbortarReconexao.
+            this.iConexao.ibReconexaoAutomatica = true;
+
+            iConexao.alterouEstadoConexao += alterouEstadoConexao;
+
+            iConexao.conectar();
+        }
+
+        protected abstract ConexaoBanco criaClasseConexao();
+
+        /// <summary>
+        /// Only states 1, 3 and 4 are logged, with the texts below. Other states are ignored.
+        /// </summary>
+        public void alterouEstadoConexao(int aiEstado)
+        {
+            switch (aiEstado)
+            {
+                case 1: inserirLogThread("Thread conectada."); break;
+                case 4: inserirLogThread("Thread com conexão recuperada."); break;
+                case 3: inserirLogThread("Thread com conexão perdida."); break;
+            }
+        }
+
+        private void desconectar()
+        {
+            try
+            {
+                if (iConexao != null)
+                {
+                    inserirLogThread("Desconectar thread.");
+
+                    iConexao.desconectar();
+                    iConexao = null;
+                }
+            }
+            catch (Exception ex)
+            {
+                // An error while disconnecting goes through acoesExcecao, which may restart the
+                // thread when ibReiniciarThreadExcecao is set.
+                acoesExcecao(ex);
+            }
+            finally
+            {
+                // The reference is dropped even when desconectar threw.
+                if (iConexao != null)
+                    iConexao = null;
+            }
+        }
+
+        private bool ibPrimeiraConexao = false;
+
+        /// <summary>
+        /// Does nothing by default. Subclasses supply the logging.
+        /// </summary>
+        protected virtual void inserirLogThread(String asMensagem) { }
+
+        protected virtual void inserirLogThread(String asMensagem, Exception aException) { }
+
+        public override void pararThreadAguardarFinalizacao()
+        {
+            this.ibPararThread = true;
+
+            // Aborts automatic reconnection, so a thread stuck reconnecting can reach the stop
+            // check and finish.
+            if (this.iConexao != null)
+            {
+                iConexao.ibAbortarReconexao = true;
+            }
+
+            this.aguardarThreadFinalizada();
+        }
+        #endregion
+
+    }
+}
