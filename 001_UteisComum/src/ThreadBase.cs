@@ -126,11 +126,11 @@ namespace Uteis.Comum
             // Cleared before Start so that an instance stopped earlier runs again.
             this.ibPararThread = false;
 
+            this.ibThreadExecutando = true;
+
             System.Threading.Thread loThread = new System.Threading.Thread(this.executar);
             loThread.Name = this.isNomeThread;
             loThread.Start();
-
-            this.ibThreadExecutando = true;
         }
 
         /// <summary>
