@@ -55,7 +55,7 @@ namespace InterfaceAtualizacaoAutomatica
 
             {
                 Process vProcess = new Process();
-                vProcess.StartInfo.FileName = isDiretorioAplicacao + "\\AtualizacaoAutomatica.exe ";
+                vProcess.StartInfo.FileName = isDiretorioAplicacao + "\\AtualizacaoAutomatica.exe";
                 vProcess.StartInfo.Arguments = vsAgumentos;
                 vProcess.StartInfo.UseShellExecute = true;
                 vProcess.StartInfo.CreateNoWindow = true;
