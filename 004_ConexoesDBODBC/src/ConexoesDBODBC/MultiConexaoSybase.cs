@@ -134,7 +134,7 @@ namespace ConexoesDBODBC
 
             ibAbortarReconexao = false;
 
-            while (!ibConectada)
+            while (!ibConectada && !ibAbortarReconexao)
             {
                 try
                 {

@@ -31,6 +31,8 @@ namespace ServicoComunicadorWeb.BancoCW.ServicoComunicadorWeb.BancoCW
 
         public override void desconectar()
         {
+            ibConectada = false;
+            notificaAlteracaoEstadoConexao(ESTADO_CONEXAO_DESCONECTADO);
         }
 
         public override bool executaSQL(string asSql)
@@ -125,7 +127,7 @@ namespace ServicoComunicadorWeb.BancoCW.ServicoComunicadorWeb.BancoCW
             bool lbConectado = false;
             ibAbortarReconexao = false;
 
-            while (!ibConectada)
+            while (!ibConectada && !ibAbortarReconexao)
             {
                 try
                 {
@@ -178,6 +180,12 @@ namespace ServicoComunicadorWeb.BancoCW.ServicoComunicadorWeb.BancoCW
 
         private void efetuarConexao()
         {
+            using (var lDataBase = new SQLiteConnection("Data Source=" + iDadosConexao.isLocalBanco + ";Version=3;New=False;Compress=True;FailIfMissing=True;"))
+            {
+                lDataBase.Open();
+            }
+            ibConectada = true;
+            notificaAlteracaoEstadoConexao(ESTADO_CONEXAO_CONECTADO);
         }
 
         public override void conectar()
