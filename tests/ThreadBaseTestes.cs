@@ -30,7 +30,7 @@ namespace Testes
         }
 
         [Fact]
-        public void ExecucaoUnicaProcessaUmaVezETermina()
+        public async Task ExecucaoUnicaProcessaUmaVezETermina()
         {
             // Many short runs, so that a thread ending before iniciarThread returns is seen.
             ThreadContadora[] laThreads = new ThreadContadora[100];
@@ -42,7 +42,7 @@ namespace Testes
 
             Task loEspera = Task.Run(() => Array.ForEach(laThreads, loThread => loThread.aguardarThreadFinalizada()));
 
-            Assert.True(loEspera.Wait(TimeSpan.FromSeconds(20)));
+            Assert.Same(loEspera, await Task.WhenAny(loEspera, Task.Delay(20000)));
             Assert.All(laThreads, loThread => Assert.Single(loThread.iListaThreads));
         }
 
