@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using ConexoesDBODBC;
+using ServicoComunicadorWeb.BancoCW.ServicoComunicadorWeb.BancoCW;
+using Uteis.Comum;
+using Xunit;
+
+namespace Testes
+{
+    public class ConexaoSQLiteTestes : IDisposable
+    {
+        private readonly string isBanco = Path.Combine(Path.GetTempPath(), "banco-" + Guid.NewGuid().ToString("N") + ".db");
+
+        public ConexaoSQLiteTestes()
+        {
+            SQLiteConnection.CreateFile(isBanco);
+        }
+
+        public void Dispose()
+        {
+            File.Delete(isBanco);
+        }
+
+        private class ThreadGravacao : ThreadBaseConexao
+        {
+            public readonly List<string> iListaLog = new List<string>();
+            public int iiPrimeirasConexoes;
+            public int iiProcessamentos;
+            private readonly string isBanco;
+
+            public ThreadGravacao(string asBanco, bool abConectaNoCiclo) : base("Gravacao")
+            {
+                isBanco = asBanco;
+                ibConectaNoCiclo = abConectaNoCiclo;
+                iiSegundosAguardar = 1;
+            }
+
+            protected override ConexaoBanco criaClasseConexao() => new ConexaoSQLite(isBanco);
+
+            protected override void depoisPrimeiraConexao() => iiPrimeirasConexoes++;
+
+            protected override void processoThread()
+            {
+                iConexao.executaSQL("INSERT INTO BETHADBA.CICLO (DATA) VALUES (CURRENT DATE)");
+                iiProcessamentos++;
+            }
+
+            protected override void inserirLogThread(string asMensagem)
+            {
+                lock (iListaLog)
+                    iListaLog.Add(asMensagem);
+            }
+
+            public int Contar(string asMensagem)
+            {
+                lock (iListaLog)
+                    return iListaLog.Count(s => s == asMensagem);
+            }
+        }
+
+        [Fact]
+        public void ExecutaConsultaEAtualizaTabela()
+        {
+            ConexaoSQLite loConexao = new ConexaoSQLite(isBanco);
+            loConexao.conectar();
+
+            loConexao.executaSQL("CREATE TABLE BETHADBA.PESSOA (ID INTEGER PRIMARY KEY, NOME TEXT, CADASTRO TEXT)");
+            loConexao.executaSQL("INSERT INTO BETHADBA.PESSOA (ID, NOME, CADASTRO) VALUES (1, 'Ana', CURRENT DATE)");
+            DataTable ldtPessoas = loConexao.getDadosSelect("SELECT * FROM BETHADBA.PESSOA", "PESSOA");
+
+            Assert.Equal("Ana", ldtPessoas.Rows[0]["NOME"]);
+            Assert.Equal(DateTime.UtcNow.ToString("yyyy-MM-dd"), ldtPessoas.Rows[0]["CADASTRO"]);
+
+            ldtPessoas.Rows[0]["NOME"] = "Beatriz";
+            loConexao.updateDataTable(ldtPessoas, "SELECT * FROM BETHADBA.PESSOA");
+
+            Assert.Equal("Beatriz", loConexao.getDadosSelect("SELECT NOME FROM BETHADBA.PESSOA WHERE ID = 1", "PESSOA").Rows[0]["NOME"]);
+        }
+
+        [Fact]
+        public void ConectarEmArquivoInexistenteFalha()
+        {
+            ConexaoSQLite loConexao = new ConexaoSQLite(isBanco + ".inexistente");
+            List<int> loEstados = new List<int>();
+            loConexao.alterouEstadoConexao += loEstados.Add;
+
+            Assert.ThrowsAny<Exception>(() => loConexao.conectar());
+            Assert.False(loConexao.ibConectada);
+            Assert.Equal(new[] { ConexaoBanco.ESTADO_CONEXAO_PERDIDA }, loEstados);
+        }
+
+        [Fact]
+        public void ThreadConectaProcessaEDesconecta()
+        {
+            new ConexaoSQLite(isBanco).executaSQL("CREATE TABLE CICLO (DATA TEXT)");
+            ThreadGravacao loThread = new ThreadGravacao(isBanco, false) { ibExecucaoUnica = true };
+
+            loThread.iniciarThread();
+            loThread.aguardarThreadFinalizada();
+
+            Assert.Equal(new[] { "Thread conectada.", "Desconectar thread." }, loThread.iListaLog);
+            Assert.Equal(1, loThread.iiProcessamentos);
+            Assert.Equal(1L, new ConexaoSQLite(isBanco).getDadosSelect("SELECT COUNT(*) AS N FROM CICLO", "N").Rows[0]["N"]);
+        }
+
+        [Fact]
+        public void ThreadConectaACadaCiclo()
+        {
+            new ConexaoSQLite(isBanco).executaSQL("CREATE TABLE CICLO (DATA TEXT)");
+            ThreadGravacao loThread = new ThreadGravacao(isBanco, true);
+
+            loThread.iniciarThread();
+            while (loThread.Contar("Desconectar thread.") < 2)
+                Thread.Sleep(100);
+            loThread.pararThreadAguardarFinalizacao();
+
+            Assert.Equal(loThread.iiProcessamentos, loThread.Contar("Thread conectada."));
+            Assert.Equal(loThread.iiProcessamentos, loThread.Contar("Desconectar thread."));
+            Assert.Equal(1, loThread.iiPrimeirasConexoes);
+        }
+
+        [Fact]
+        public async Task ThreadSemBancoParaDuranteAReconexao()
+        {
+            ThreadGravacao loThread = new ThreadGravacao(isBanco + ".inexistente", false);
+
+            loThread.iniciarThread();
+            while (loThread.Contar("Thread com conexão perdida.") == 0)
+                Thread.Sleep(100);
+            Thread.Sleep(500);
+            Task loParada = Task.Run(() => loThread.pararThreadAguardarFinalizacao());
+
+            Assert.Same(loParada, await Task.WhenAny(loParada, Task.Delay(5000)));
+            Assert.Equal(0, loThread.iiProcessamentos);
+        }
+    }
+}
