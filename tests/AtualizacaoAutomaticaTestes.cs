@@ -12,7 +12,7 @@ namespace Testes
         public void ExecutaAtualizadorComOsParametros()
         {
             // The stand-in updater (stubs/AtualizacaoAutomatica) is copied beside the tests.
-            string lsDiretorio = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+            string lsDiretorio = Path.GetDirectoryName(typeof(AtualizacaoAutomaticaTestes).Assembly.Location);
             string lsLog = Path.Combine(lsDiretorio, "AtualizacaoAutomatica.log");
             File.Delete(lsLog);
             GerenciaExecucaoAtualizacaoAutomatica loGerencia = new GerenciaExecucaoAtualizacaoAutomatica { isDiretorioAplicacao = lsDiretorio };

@@ -7,7 +7,7 @@ namespace Testes
     public class FocoTelaTestes
     {
         [Fact]
-        public void FocusSelecionaAbaEFocaControle()
+        public void FocusSelecionaAbaEFocaControle() => ThreadTela.Executar(() =>
         {
             using (Form loForm = new Form())
             {
@@ -28,6 +28,6 @@ namespace Testes
                 Assert.Same(loPagina2, loTabControl.SelectedTab);
                 Assert.True(loCampo.Focused);
             }
-        }
+        });
     }
 }

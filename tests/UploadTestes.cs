@@ -25,7 +25,8 @@ namespace Testes
 
         public void Dispose()
         {
-            iWorker?.getFormProgress().Close();
+            if (iWorker != null)
+                ThreadTela.Executar(() => iWorker.getFormProgress().Close());
             File.Delete(isArquivo);
             DadosProxy.ibUtilizaProxy = false;
         }
@@ -42,14 +43,17 @@ namespace Testes
         /// <summary>Runs the upload as a Windows Forms caller does, pumping messages until it ends.</summary>
         private BackgroundWorkerProgressUpload Enviar(string asEndereco, Action<BackgroundWorkerProgressUpload> aAoProgredir = null)
         {
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            BackgroundWorkerProgressUpload loWorker = new BackgroundWorkerProgressUpload(new Requisicao(asEndereco), isArquivo, 1);
-            if (aAoProgredir != null)
-                loWorker.ProgressChanged += (s, e) => aAoProgredir(loWorker);
-            loWorker.RunWorkerAsync();
-            while (loWorker.IsBusy)
-                Application.DoEvents();
-            return iWorker = loWorker;
+            ThreadTela.Executar(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                iWorker = new BackgroundWorkerProgressUpload(new Requisicao(asEndereco), isArquivo, 1);
+                if (aAoProgredir != null)
+                    iWorker.ProgressChanged += (s, e) => aAoProgredir(iWorker);
+                iWorker.RunWorkerAsync();
+                while (iWorker.IsBusy)
+                    Application.DoEvents();
+            });
+            return iWorker;
         }
 
         private static ProgressBar BarraProgresso(FormProgress aForm) =>
