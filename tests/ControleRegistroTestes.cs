@@ -34,18 +34,29 @@ namespace Testes
             using (RegistryKey loChave = Registry.CurrentUser.CreateSubKey(CAMINHO_ODBC))
                 loChave.SetValue("TesteUsuarioSA16", "SQL Anywhere 16");
 
-            string[] lasConexoes = ControleRegistro.getConexoesODBC();
-            Assert.Contains("TesteSA16", lasConexoes);
-            Assert.Contains("TesteSA16Minusculo", lasConexoes);
-            Assert.DoesNotContain("TesteASA9", lasConexoes);
-            Assert.DoesNotContain("TesteOutroDriver", lasConexoes);
-            Assert.DoesNotContain("TesteUsuarioSA16", lasConexoes);
+            try
+            {
+                string[] lasConexoes = ControleRegistro.getConexoesODBC();
+                Assert.Contains("TesteSA16", lasConexoes);
+                Assert.Contains("TesteSA16Minusculo", lasConexoes);
+                Assert.DoesNotContain("TesteASA9", lasConexoes);
+                Assert.DoesNotContain("TesteOutroDriver", lasConexoes);
+                Assert.DoesNotContain("TesteUsuarioSA16", lasConexoes);
 
-            string[] lasTodas = ControleRegistro.getTodasConexoesODBC();
-            Assert.Contains("TesteSA16", lasTodas);
-            Assert.Contains("TesteASA9", lasTodas);
-            Assert.Contains("TesteUsuarioSA16", lasTodas);
-            Assert.DoesNotContain("TesteOutroDriver", lasTodas);
+                string[] lasTodas = ControleRegistro.getTodasConexoesODBC();
+                Assert.Contains("TesteSA16", lasTodas);
+                Assert.Contains("TesteASA9", lasTodas);
+                Assert.Contains("TesteUsuarioSA16", lasTodas);
+                Assert.DoesNotContain("TesteOutroDriver", lasTodas);
+            }
+            finally
+            {
+                using (RegistryKey loChave = Registry.LocalMachine.OpenSubKey(CAMINHO_ODBC, true))
+                    foreach (string lsNome in new[] { "TesteSA16", "TesteSA16Minusculo", "TesteASA9", "TesteOutroDriver" })
+                        loChave.DeleteValue(lsNome);
+                using (RegistryKey loChave = Registry.CurrentUser.OpenSubKey(CAMINHO_ODBC, true))
+                    loChave.DeleteValue("TesteUsuarioSA16");
+            }
         }
     }
 }
