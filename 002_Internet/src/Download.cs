@@ -44,7 +44,7 @@ namespace Internet
 
         public Download()
         {
-            ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
             metodoRequest = "GET";
             reiniciaVariaveis();
         }
@@ -89,7 +89,7 @@ namespace Internet
             t.Start();
         }
 
-        public int getFileSize(String as_url)
+        public long getFileSize(String as_url)
         {
             var request = (HttpWebRequest)WebRequest.Create(as_url);
             request.Method = "HEAD";
@@ -111,7 +111,7 @@ namespace Internet
             try
             {
                 using (var response = request.GetResponse())
-                    return int.Parse(response.Headers.Get("Content-Length"));
+                    return long.Parse(response.Headers.Get("Content-Length"));
             }
             catch (Exception)
             {
@@ -126,7 +126,7 @@ namespace Internet
 
         public void realizaDownload(string as_link, string as_diretorio_arquivo_salvar, string enderecoProxy, int portaProxy, string usuarioProxy, string senhaUsuarioProxy, string externalUserAgent)
         {
-            int li_Porcentagem = 0, li_quanto_lido = 0, li_buffer = 0, liTentativas = 0;
+            int li_Porcentagem = 0, li_quanto_lido = 0, li_buffer = 0, liTentativas = 0, li_posicao_barra = 0;
             long ll_quantidade_atual = 0, ll_length = 0, ll_quanto_baixou = 0;
             string ls_diretorio_removido = "", ls_link_sem_barra = "", ls_diretorio_completo, ls_arquivo_salvar = "";
             double ld_total = 0;
@@ -146,8 +146,9 @@ namespace Internet
             }
 
             ls_diretorio_completo = as_diretorio_arquivo_salvar;
-            ls_diretorio_removido = ls_diretorio_completo.Substring(0, ls_diretorio_completo.LastIndexOf("\\"));
-            ls_arquivo_salvar = ls_diretorio_completo.Substring(ls_diretorio_completo.LastIndexOf("\\") + 1);
+            li_posicao_barra = ls_diretorio_completo.LastIndexOfAny(new char[] { '\\', '/' });
+            ls_diretorio_removido = li_posicao_barra > 0 ? ls_diretorio_completo.Substring(0, li_posicao_barra) : "."; //sem pasta, o arquivo fica no diretório atual
+            ls_arquivo_salvar = ls_diretorio_completo.Substring(li_posicao_barra + 1);
             ls_link_sem_barra = as_link;
 
             #region VERIFICAÇÃO DE CONTINUAR DOWNLOAD
@@ -160,7 +161,7 @@ namespace Internet
 
                 if (ibFazResquestTamanhoArquivo)
                 {
-                    int iFileSize = getFileSize(as_link);
+                    long iFileSize = getFileSize(as_link);
 
                     //SE JÁ ESTÁ BAIXADO TODO O ARQUIVO -- RETORNA OK
                     if (ll_quantidade_atual == iFileSize)
@@ -265,6 +266,18 @@ namespace Internet
                 }
                 catch (WebException ex)
                 {
+                    if (lostream != null)
+                    {
+                        lostream.Close();
+                    }
+
+                    //O SERVIDOR RECUSA O INTERVALO (416) QUANDO O ARQUIVO LOCAL JÁ TEM TODOS OS BYTES
+                    if (ex.Status == WebExceptionStatus.ProtocolError && ((HttpWebResponse)ex.Response).StatusCode == HttpStatusCode.RequestedRangeNotSatisfiable)
+                    {
+                        lResponse = (HttpWebResponse)ex.Response;
+                        break;
+                    }
+
                     liTentativas++;
                     Erro(@"DLL Internet->Download->Thread->realizaDownload(): Erro WebException " + (liTentativas).ToString() + " tentativa : " + (ex.Status).ToString() + " - " + ((int)ex.Status).ToString(), 1);
                     if (liTentativas == 1)
@@ -302,8 +315,11 @@ namespace Internet
             }
 
             #region VERIFICAÇÃO DE QUANTIDADE INTEIRA DO ARQUIVO BAIXADA
-            if (ll_length == ll_quantidade_atual)
+            //COM 206 O SERVIDOR ENVIA SÓ O QUE FALTA; COM 200 IGNOROU O INTERVALO E ENVIA O ARQUIVO INTEIRO
+            if (lResponse.StatusCode == HttpStatusCode.RequestedRangeNotSatisfiable || (lResponse.StatusCode == HttpStatusCode.OK && ll_length == ll_quantidade_atual))
             {
+                lResponse.Close();
+                lostream.Close();
                 Erro(("O arquivo" + (ls_arquivo_salvar).ToString() + "já existe no diretório."), (2));
                 Status = ERRO;
                 if (AtualizaDownloadStatus != null)
@@ -311,6 +327,14 @@ namespace Internet
                     AtualizaDownloadStatus(Status);
                 }
                 return;
+            }
+
+            if (lResponse.StatusCode == HttpStatusCode.OK && ll_quantidade_atual > 0)
+            {
+                //O ARQUIVO INTEIRO VEM DO INÍCIO, ENTÃO A PARTE LOCAL É SUBSTITUÍDA
+                lostream.Close();
+                lostream = new FileStream((ls_diretorio_completo), FileMode.Create, (FileAccess.Write), (FileShare.ReadWrite));
+                ll_quantidade_atual = 0;
             }
             #endregion
 
@@ -325,7 +349,23 @@ namespace Internet
             ld_total = (ll_length + ll_quantidade_atual) * 0.01; //calcula quantos bytes podem ser lidos antes de acrescentar 1% ao total
             #endregion
 
-            li_quanto_lido = lsStream.Read(buffer, 0, li_buffer);
+            try
+            {
+                li_quanto_lido = lsStream.Read(buffer, 0, li_buffer);
+            }
+            catch (Exception ex)
+            {
+                Erro(@"DLL Internet->Download->Thread->realizaDownload()(Lendo arquivo) :" + (ex.Message), 1);
+                Erro(("Falha ao realizar download do arquivo"), (2));
+                lResponse.Close();
+                lostream.Close();
+                Status = ERRO;
+                if (AtualizaDownloadStatus != null)
+                {
+                    AtualizaDownloadStatus(Status);
+                }
+                return;
+            }
 
             DtInicioDownload = DateTime.Now;               //Inicia a data de inicio do download para calcular a velocidade.
             QtBytesLidos = 0;
@@ -340,10 +380,6 @@ namespace Internet
                 try
                 {
                     lostream.Write(buffer, 0, li_quanto_lido); //Escreve os dados do buffer para o arquivo
-
-                    Array.Clear(buffer, 0, buffer.Length);
-
-                    li_quanto_lido = (lsStream.Read(buffer, 0, li_buffer));
 
                     ll_quanto_baixou += (li_quanto_lido);
 
@@ -372,6 +408,10 @@ namespace Internet
                         }
                         return;
                     }
+
+                    Array.Clear(buffer, 0, buffer.Length);
+
+                    li_quanto_lido = (lsStream.Read(buffer, 0, li_buffer));
                 }
                 catch (Exception ex)
                 {
@@ -388,6 +428,20 @@ namespace Internet
                 }
             }
 
+            if (ll_length > 0 && QtBytesLidos < ll_length) //A conexão terminou antes de chegar todo o conteúdo informado pelo servidor
+            {
+                Erro(("Falha ao realizar download do arquivo"), (2));
+                lResponse.Close();
+                lostream.Close();
+                Status = ERRO;
+                if (AtualizaDownloadStatus != null)
+                {
+                    AtualizaDownloadStatus(Status);
+                }
+                return;
+            }
+
+            lResponse.Close();
             lostream.Close();
             Status = BAIXADO;
             if (AtualizaDownloadStatus != null)
