@@ -30,8 +30,14 @@ namespace Testes
         private class ThreadGravacao : ThreadBaseConexao
         {
             public readonly List<string> iListaLog = new List<string>();
+            public readonly List<int> iListaThreads = new List<int>();
             public int iiPrimeirasConexoes;
             public int iiProcessamentos;
+            public bool ibFalharPrimeira;
+            public bool ibFalharDesconexao;
+            public int iiEsperaDesconexao;
+            private int iiChamadas;
+            private int iiDesconexoes;
             private readonly string isBanco;
 
             public ThreadGravacao(string asBanco, bool abConectaNoCiclo) : base("Gravacao")
@@ -41,12 +47,27 @@ namespace Testes
                 iiSegundosAguardar = 1;
             }
 
-            protected override ConexaoBanco criaClasseConexao() => new ConexaoSQLite(isBanco);
+            protected override ConexaoBanco criaClasseConexao()
+            {
+                // With ibFalharDesconexao, the first disconnect throws from the connection's notice.
+                ConexaoSQLite loConexao = new ConexaoSQLite(isBanco);
+                if (ibFalharDesconexao)
+                    loConexao.alterouEstadoConexao += e =>
+                    {
+                        if (e == ConexaoBanco.ESTADO_CONEXAO_DESCONECTADO && iiDesconexoes++ == 0)
+                            throw new InvalidOperationException("falha ao desconectar");
+                    };
+                return loConexao;
+            }
 
             protected override void depoisPrimeiraConexao() => iiPrimeirasConexoes++;
 
             protected override void processoThread()
             {
+                lock (iListaThreads)
+                    iListaThreads.Add(Thread.CurrentThread.ManagedThreadId);
+                if (ibFalharPrimeira && iiChamadas++ == 0)
+                    throw new InvalidOperationException("falha no primeiro ciclo");
                 iConexao.executaSQL("INSERT INTO BETHADBA.CICLO (DATA) VALUES (CURRENT DATE)");
                 iiProcessamentos++;
             }
@@ -55,7 +76,12 @@ namespace Testes
             {
                 lock (iListaLog)
                     iListaLog.Add(asMensagem);
+                // A slow disconnect, so that a restarted thread connects meanwhile.
+                if (asMensagem == "Desconectar thread.")
+                    Thread.Sleep(iiEsperaDesconexao);
             }
+
+            protected override void inserirLogThread(string asMensagem, Exception aException) => inserirLogThread(asMensagem);
 
             public int Contar(string asMensagem)
             {
@@ -123,6 +149,39 @@ namespace Testes
             Assert.Equal(loThread.iiProcessamentos, loThread.Contar("Thread conectada."));
             Assert.Equal(loThread.iiProcessamentos, loThread.Contar("Desconectar thread."));
             Assert.Equal(1, loThread.iiPrimeirasConexoes);
+        }
+
+        [Fact]
+        public async Task ExcecaoReiniciaComConexaoPropria()
+        {
+            // The failed run's connection is closed before the restart, and the new run keeps its own.
+            new ConexaoSQLite(isBanco).executaSQL("CREATE TABLE CICLO (DATA TEXT)");
+            ThreadGravacao loThread = new ThreadGravacao(isBanco, false) { ibExecucaoUnica = true, ibReiniciarThreadExcecao = true, ibFalharPrimeira = true, iiEsperaDesconexao = 500 };
+
+            loThread.iniciarThread();
+            Task loEspera = Task.Run(() => loThread.aguardarThreadFinalizada());
+
+            Assert.Same(loEspera, await Task.WhenAny(loEspera, Task.Delay(20000)));
+            Assert.Equal(1, loThread.iiProcessamentos);
+            Assert.Equal(1, loThread.Contar("Exceção na Thread"));
+            Assert.Equal(2, loThread.Contar("Desconectar thread."));
+        }
+
+        [Fact]
+        public void FalhaAoDesconectarNoCicloNaoDeixaDuasThreads()
+        {
+            new ConexaoSQLite(isBanco).executaSQL("CREATE TABLE CICLO (DATA TEXT)");
+            ThreadGravacao loThread = new ThreadGravacao(isBanco, true) { ibReiniciarThreadExcecao = true, ibFalharDesconexao = true };
+
+            loThread.iniciarThread();
+            while (loThread.iiProcessamentos < 4)
+                Thread.Sleep(100);
+            loThread.pararThreadAguardarFinalizacao();
+
+            // Once another thread processes, the one before it never does again.
+            List<int> loSequencia = loThread.iListaThreads.Where((t, i) => i == 0 || t != loThread.iListaThreads[i - 1]).ToList();
+            Assert.Equal(loSequencia.Distinct().Count(), loSequencia.Count);
+            Assert.Equal(1, loThread.Contar("Exceção na Thread"));
         }
 
         [Fact]

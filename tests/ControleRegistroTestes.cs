@@ -19,6 +19,7 @@ namespace Testes
             Assert.Equal("16.0", ControleRegistro.getValorRegistro(@"Software\TesteBackEnd", "Versao"));
             Assert.Equal("joao", ControleRegistro.getValorRegistro(@"Software\TesteBackEnd", "Usuario", ControleRegistro.HKCU));
             Assert.Equal("", ControleRegistro.getValorRegistro(@"Software\TesteBackEnd\NaoExiste", "Versao"));
+            Assert.Equal("", ControleRegistro.getValorRegistro(@"Software\TesteBackEnd", "NaoExiste"));
         }
 
         [Fact]
@@ -56,6 +57,30 @@ namespace Testes
                         loChave.DeleteValue(lsNome);
                 using (RegistryKey loChave = Registry.CurrentUser.OpenSubKey(CAMINHO_ODBC, true))
                     loChave.DeleteValue("TesteUsuarioSA16");
+            }
+        }
+
+        [Fact]
+        public void ConexoesOdbcSemChaveNaMaquina()
+        {
+            // The machine's data sources are put back afterwards.
+            string[] lasNomes;
+            object[] laoValores;
+            using (RegistryKey loChave = Registry.LocalMachine.CreateSubKey(CAMINHO_ODBC))
+            {
+                lasNomes = loChave.GetValueNames();
+                laoValores = System.Array.ConvertAll(lasNomes, n => loChave.GetValue(n));
+            }
+            Registry.LocalMachine.DeleteSubKeyTree(CAMINHO_ODBC);
+            try
+            {
+                Assert.Empty(ControleRegistro.getConexoesODBC());
+            }
+            finally
+            {
+                using (RegistryKey loChave = Registry.LocalMachine.CreateSubKey(CAMINHO_ODBC))
+                    for (int i = 0; i < lasNomes.Length; i++)
+                        loChave.SetValue(lasNomes[i], laoValores[i]);
             }
         }
     }

@@ -53,14 +53,14 @@ namespace Uteis.Comum
         /// <returns></returns>
         public static String getValorRegistro(String asCaminhoChave, string asChave, int aiTipoRegistro = 1)
         {
-            // An empty string is returned when the key path does not exist.
+            // An empty string is returned when the key path or the value does not exist.
             String lsRetorno = "";
 
             using(RegistryKey laChave = getChave(asCaminhoChave, aiTipoRegistro))
             {
                 if (laChave != null)
                 {
-                    lsRetorno = laChave.GetValue(asChave).ToString();
+                    lsRetorno = laChave.GetValue(asChave, "").ToString();
                 }
             }
             
@@ -76,19 +76,22 @@ namespace Uteis.Comum
             List<string> loRetorno = new List<string>();
 
             // Only machine data sources are read here, and only those using the "SQL Anywhere 16"
-            // driver.
+            // driver. The array is empty when the machine has no ODBC data sources key.
             using (RegistryKey laChave = Registry.LocalMachine.OpenSubKey(CAMINHO_ODBC))
             {
-                 foreach(string lsNomeChave in laChave.GetValueNames())
-                 {
-                     // Each value under ODBC Data Sources maps a data source name to its driver
-                     // name. Only the value name is kept, and a result of 0 from compararString
-                     // counts as a match.
-                     if (Utils.compararString(laChave.GetValue(lsNomeChave).ToString(), "SQL Anywhere 16") == 0)
+                if (laChave != null)
+                {
+                     foreach(string lsNomeChave in laChave.GetValueNames())
                      {
-                        loRetorno.Add(lsNomeChave);
+                         // Each value under ODBC Data Sources maps a data source name to its driver
+                         // name. Only the value name is kept, and a result of 0 from compararString
+                         // counts as a match.
+                         if (Utils.compararString(laChave.GetValue(lsNomeChave).ToString(), "SQL Anywhere 16") == 0)
+                         {
+                            loRetorno.Add(lsNomeChave);
+                         }
                      }
-                 }
+                }
             }
 
             

@@ -143,18 +143,21 @@ namespace Uteis.Comum
                 }
 
                 depoisExecutar();
+
+                if (this.ibConectaNoCiclo == false)
+                    desconectar();
             }
             catch (Exception ex)
             {
+                // The connection of this run is closed before acoesExcecao, which may start a new
+                // thread that connects on its own.
+                desconectar();
+
                 acoesExcecao(ex);
             }
             finally
             {
-                // In per-run mode the connection is closed here on every exit path, including an
-                // exception.
-                if (this.ibConectaNoCiclo == false)
-                    desconectar();
-                else
+                if (this.ibConectaNoCiclo == true)
                     this.ibPrimeiraConexao = false;
 
                 if (!this.ibThreadReiniciando)
@@ -206,9 +209,9 @@ namespace Uteis.Comum
             }
             catch (Exception ex)
             {
-                // An error while disconnecting goes through acoesExcecao, which may restart the
-                // thread when ibReiniciarThreadExcecao is set.
-                acoesExcecao(ex);
+                // An error while disconnecting is logged as acoesExcecao logs it, but restarts
+                // nothing: a new thread started from inside the cycle would run beside this one.
+                inserirLogThread("Exceção na Thread", ex);
             }
             finally
             {
