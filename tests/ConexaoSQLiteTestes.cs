@@ -91,7 +91,7 @@ namespace Testes
         }
 
         [Fact]
-        public void ExecutaConsultaEAtualizaTabela()
+        public async Task ExecutaConsultaEAtualizaTabela()
         {
             ConexaoSQLite loConexao = new ConexaoSQLite(isBanco);
             loConexao.conectar();
@@ -107,10 +107,19 @@ namespace Testes
             loConexao.updateDataTable(ldtPessoas, "SELECT * FROM BETHADBA.PESSOA");
 
             Assert.Equal("Beatriz", loConexao.getDadosSelect("SELECT NOME FROM BETHADBA.PESSOA WHERE ID = 1", "PESSOA").Rows[0]["NOME"]);
+
+            // A row that another writer deleted first: the error reaches the caller.
+            ldtPessoas = loConexao.getDadosSelect("SELECT * FROM BETHADBA.PESSOA", "PESSOA");
+            loConexao.executaSQL("DELETE FROM BETHADBA.PESSOA WHERE ID = 1");
+            ldtPessoas.Rows[0].Delete();
+            Task loAtualizacao = Task.Run(() => loConexao.updateDataTable(ldtPessoas, "SELECT * FROM BETHADBA.PESSOA"));
+
+            Assert.Same(loAtualizacao, await Task.WhenAny(loAtualizacao, Task.Delay(5000)));
+            Assert.IsType<DBConcurrencyException>(loAtualizacao.Exception.InnerException);
         }
 
         [Fact]
-        public void ConectarEmArquivoInexistenteFalha()
+        public async Task ConectarEmArquivoInexistenteFalha()
         {
             ConexaoSQLite loConexao = new ConexaoSQLite(isBanco + ".inexistente");
             List<int> loEstados = new List<int>();
@@ -119,6 +128,13 @@ namespace Testes
             Assert.ThrowsAny<Exception>(() => loConexao.conectar());
             Assert.False(loConexao.ibConectada);
             Assert.Equal(new[] { ConexaoBanco.ESTADO_CONEXAO_PERDIDA }, loEstados);
+
+            // Reconnection aborted before it begins.
+            ConexaoSQLite loAbortada = new ConexaoSQLite(isBanco + ".inexistente") { ibReconexaoAutomatica = true, ibAbortarReconexao = true };
+            Task loConectar = Task.Run(() => loAbortada.conectar());
+
+            Assert.Same(loConectar, await Task.WhenAny(loConectar, Task.Delay(5000)));
+            Assert.True(loConectar.IsFaulted);
         }
 
         [Fact]
@@ -192,7 +208,6 @@ namespace Testes
             loThread.iniciarThread();
             while (loThread.Contar("Thread com conexão perdida.") == 0)
                 Thread.Sleep(100);
-            Thread.Sleep(500);
             Task loParada = Task.Run(() => loThread.pararThreadAguardarFinalizacao());
 
             Assert.Same(loParada, await Task.WhenAny(loParada, Task.Delay(5000)));

@@ -134,6 +134,13 @@ namespace Testes
 
             Assert.Same(loConectar, await Task.WhenAny(loConectar, Task.Delay(5000)));
             Assert.True(loConectar.IsFaulted);
+
+            // Aborted before the reconnection begins.
+            MultiConexaoSybase loAbortada = new MultiConexaoSybase("FonteInexistente", "dba", "sql", "Testes") { ibReconexaoAutomatica = true, ibAbortarReconexao = true };
+            loConectar = Task.Run(() => loAbortada.conectar());
+
+            Assert.Same(loConectar, await Task.WhenAny(loConectar, Task.Delay(5000)));
+            Assert.True(loConectar.IsFaulted);
         }
     }
 }

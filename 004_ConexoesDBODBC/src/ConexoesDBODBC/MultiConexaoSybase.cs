@@ -62,6 +62,8 @@ namespace ConexoesDBODBC
 
         private void efetuarConexao()
         {
+            Adapter?.Dispose();
+            Conexao?.Dispose();
             Adapter = new OdbcDataAdapter();
             Conexao = new OdbcConnection("Dsn=" + iDadosConexao.isConexao + ";UID=" + iDadosConexao.isUsuario + ";PWD=" + iDadosConexao.isSenha + ";con=" + iDadosConexao.isIdentificadorConexao);
 
@@ -91,7 +93,7 @@ namespace ConexoesDBODBC
 
         public override void desconectar()
         {
-            Conexao.Close();
+            Conexao?.Close();
             ibConectada = false;
             notificaAlteracaoEstadoConexao(2);
 
@@ -132,8 +134,6 @@ namespace ConexoesDBODBC
             int tentativas = 0;
             bool reconectou = false;
 
-            ibAbortarReconexao = false;
-
             while (!ibConectada && !ibAbortarReconexao)
             {
                 try
@@ -169,6 +169,8 @@ namespace ConexoesDBODBC
                     contador = 0;
                 }
             }
+
+            ibAbortarReconexao = false;
 
             return reconectou;
         }
@@ -233,7 +235,7 @@ namespace ConexoesDBODBC
         {
             ibConexaoRemota = false;
 
-            using (RegistryKey regKey = Registry.LocalMachine.OpenSubKey("SOFTWARE").OpenSubKey("ODBC").OpenSubKey("ODBC.INI").OpenSubKey(asConexao))
+            using (RegistryKey regKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\ODBC\ODBC.INI\" + asConexao))
             {
                 if (regKey != null)
                 {

@@ -11,7 +11,6 @@ namespace ServicoComunicadorWeb.BancoCW.ServicoComunicadorWeb.BancoCW
 {
     public class ConexaoSQLite : ConexaoBanco
     {
-        static SQLiteCommand SQLCommand = null;
         private static string _LinhaConexao;
         private static string _Banco;
 
@@ -43,11 +42,13 @@ namespace ServicoComunicadorWeb.BancoCW.ServicoComunicadorWeb.BancoCW
                 using (var lDataBase = new SQLiteConnection("Data Source=" + iDadosConexao.isLocalBanco + ";Version=3;New=False;Compress=True;FailIfMissing=True;"))
                 {
                     lDataBase.Open();
-                    SQLCommand = lDataBase.CreateCommand();
-                    SQLCommand.CommandText = asSql.Replace("BETHADBA.", "")
-                                                            .Replace("CURRENT DATE", "CURRENT_DATE");
+                    using (SQLiteCommand lSQLCommand = lDataBase.CreateCommand())
+                    {
+                        lSQLCommand.CommandText = asSql.Replace("BETHADBA.", "")
+                                                                .Replace("CURRENT DATE", "CURRENT_DATE");
 
-                    SQLCommand.ExecuteNonQuery();
+                        lSQLCommand.ExecuteNonQuery();
+                    }
                     lbRetorno = true;
                 }
             }
@@ -125,7 +126,6 @@ namespace ServicoComunicadorWeb.BancoCW.ServicoComunicadorWeb.BancoCW
             int liTentativa = 0;
             int liTentativasReconexao = 0;
             bool lbConectado = false;
-            ibAbortarReconexao = false;
 
             while (!ibConectada && !ibAbortarReconexao)
             {
@@ -156,6 +156,8 @@ namespace ServicoComunicadorWeb.BancoCW.ServicoComunicadorWeb.BancoCW
                     liTentativa = 0;
                 }
             }
+
+            ibAbortarReconexao = false;
 
             return lbConectado;
         }
@@ -214,7 +216,7 @@ namespace ServicoComunicadorWeb.BancoCW.ServicoComunicadorWeb.BancoCW
         private bool isExcecaoControlada(Exception aEx)
         {
             bool lbRetorno = false;
-            if (aEx.Message.ToLower().Contains("database is locked") || aEx.Message.ToLower().Contains("descartada") || aEx.Message.ToLower().Contains("deletecommand"))
+            if (aEx.Message.ToLower().Contains("database is locked") || aEx.Message.ToLower().Contains("descartada"))
             {
                 Thread.Sleep(500);
                 lbRetorno = true;
