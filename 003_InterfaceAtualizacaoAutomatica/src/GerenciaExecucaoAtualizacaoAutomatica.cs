@@ -24,7 +24,7 @@ namespace InterfaceAtualizacaoAutomatica
 
         public GerenciaExecucaoAtualizacaoAutomatica()
         {
-            isDiretorioAplicacao = System.Environment.CurrentDirectory;
+            isDiretorioAplicacao = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(System.IO.Path.DirectorySeparatorChar);
         }
 
         public void adicionarParametro(ParParametroValor aParParametroValor)
@@ -53,8 +53,8 @@ namespace InterfaceAtualizacaoAutomatica
                                DELIMITADOR_VALOR_PARAMETRO + vsValorParametro + DELIMITADOR_VALOR_PARAMETRO;
             }
 
+            using (Process vProcess = new Process())
             {
-                Process vProcess = new Process();
                 vProcess.StartInfo.FileName = isDiretorioAplicacao + "\\AtualizacaoAutomatica.exe";
                 vProcess.StartInfo.Arguments = vsAgumentos;
                 vProcess.StartInfo.UseShellExecute = true;
