@@ -352,32 +352,16 @@ namespace Internet
             try
             {
                 li_quanto_lido = lsStream.Read(buffer, 0, li_buffer);
-            }
-            catch (Exception ex)
-            {
-                Erro(@"DLL Internet->Download->Thread->realizaDownload()(Lendo arquivo) :" + (ex.Message), 1);
-                Erro(("Falha ao realizar download do arquivo"), (2));
-                lResponse.Close();
-                lostream.Close();
-                Status = ERRO;
-                if (AtualizaDownloadStatus != null)
+
+                DtInicioDownload = DateTime.Now;               //Inicia a data de inicio do download para calcular a velocidade.
+                QtBytesLidos = 0;
+
+                if (calculaVelocidade)
                 {
-                    AtualizaDownloadStatus(Status);
+                    inicializaThreadVelocidade();         //Inicializa a leitura da velocidade caso utilizado
                 }
-                return;
-            }
 
-            DtInicioDownload = DateTime.Now;               //Inicia a data de inicio do download para calcular a velocidade.
-            QtBytesLidos = 0;
-
-            if (calculaVelocidade)
-            {
-                inicializaThreadVelocidade();         //Inicializa a leitura da velocidade caso utilizado
-            }
-
-            while (li_quanto_lido > 0) //Realiza a leitura no buffer caso sim ainda tenham informações no mesmo
-            {
-                try
+                while (li_quanto_lido > 0) //Realiza a leitura no buffer caso sim ainda tenham informações no mesmo
                 {
                     lostream.Write(buffer, 0, li_quanto_lido); //Escreve os dados do buffer para o arquivo
 
@@ -413,23 +397,15 @@ namespace Internet
 
                     li_quanto_lido = (lsStream.Read(buffer, 0, li_buffer));
                 }
-                catch (Exception ex)
+
+                if (ll_length > 0 && QtBytesLidos < ll_length)
                 {
-                    Erro(@"DLL Internet->Download->Thread->realizaDownload()(Lendo arquivo) :" + (ex.Message), 1);
-                    Erro(("Falha ao realizar download do arquivo"), (2));
-                    lResponse.Close();
-                    lostream.Close();
-                    Status = ERRO;
-                    if (AtualizaDownloadStatus != null)
-                    {
-                        AtualizaDownloadStatus(Status);
-                    }
-                    return;
+                    throw new IOException("A conexão terminou antes de chegar todo o conteúdo informado pelo servidor.");
                 }
             }
-
-            if (ll_length > 0 && QtBytesLidos < ll_length) //A conexão terminou antes de chegar todo o conteúdo informado pelo servidor
+            catch (Exception ex)
             {
+                Erro(@"DLL Internet->Download->Thread->realizaDownload()(Lendo arquivo) :" + (ex.Message), 1);
                 Erro(("Falha ao realizar download do arquivo"), (2));
                 lResponse.Close();
                 lostream.Close();
