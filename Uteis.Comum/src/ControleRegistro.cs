@@ -51,7 +51,7 @@ namespace Uteis.Comum
         /// <param name="asChave">Nome da chave</param>
         /// <param name="aiTipoRegistro">Tipo: Local Machine ou Current User. utilizar constantes HKLM ou HKCU</param>
         /// <returns></returns>
-        public static String getValorRegistro(String asCaminhoChave, string asChave, int aiTipoRegistro = 1)
+        public static String getValorRegistro(String asCaminhoChave, string asChave, int aiTipoRegistro = HKLM)
         {
             // An empty string is returned when the key path or the value does not exist.
             String lsRetorno = "";

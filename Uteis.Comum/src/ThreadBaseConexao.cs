@@ -183,15 +183,15 @@ namespace Uteis.Comum
         protected abstract ConexaoBanco criaClasseConexao();
 
         /// <summary>
-        /// Only states 1, 3 and 4 are logged, with the texts below. Other states are ignored.
+        /// Only the states connected, recovered and lost are logged, with the texts below. Other states are ignored.
         /// </summary>
         public void alterouEstadoConexao(int aiEstado)
         {
             switch (aiEstado)
             {
-                case 1: inserirLogThread("Thread conectada."); break;
-                case 4: inserirLogThread("Thread com conexão recuperada."); break;
-                case 3: inserirLogThread("Thread com conexão perdida."); break;
+                case ConexaoBanco.ESTADO_CONEXAO_CONECTADO: inserirLogThread("Thread conectada."); break;
+                case ConexaoBanco.ESTADO_CONEXAO_RECUPERADA: inserirLogThread("Thread com conexão recuperada."); break;
+                case ConexaoBanco.ESTADO_CONEXAO_PERDIDA: inserirLogThread("Thread com conexão perdida."); break;
             }
         }
 

@@ -70,7 +70,7 @@ namespace ConexoesDBODBC
             Conexao.Open();
             ibConectada = true;
             isConexaoRemota(iDadosConexao.isConexao);
-            notificaAlteracaoEstadoConexao(1);
+            notificaAlteracaoEstadoConexao(ESTADO_CONEXAO_CONECTADO);
             carregarNumeroBanco();
         }
         //--
@@ -95,7 +95,7 @@ namespace ConexoesDBODBC
         {
             Conexao?.Close();
             ibConectada = false;
-            notificaAlteracaoEstadoConexao(2);
+            notificaAlteracaoEstadoConexao(ESTADO_CONEXAO_DESCONECTADO);
 
             if (Adapter != null)
             {
@@ -142,13 +142,13 @@ namespace ConexoesDBODBC
 
                     reconectou = true;
 
-                    notificaAlteracaoEstadoConexao(4);
+                    notificaAlteracaoEstadoConexao(ESTADO_CONEXAO_RECUPERADA);
                 }
                 catch
                 {
                     reconectou = false;
 
-                    if (iiModoReconexaoAutomatica == 1)
+                    if (iiModoReconexaoAutomatica == MODO_RECONEXAO_AUTOMATICA_TENTATIVAS_FINITAS)
                     {
                         tentativas++;
 
@@ -184,7 +184,7 @@ namespace ConexoesDBODBC
             {
                 ibConectada = false;
 
-                notificaAlteracaoEstadoConexao(3);
+                notificaAlteracaoEstadoConexao(ESTADO_CONEXAO_PERDIDA);
 
                 if (ibReconexaoAutomatica)
                 {
