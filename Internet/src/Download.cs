@@ -96,7 +96,7 @@ namespace Internet
 
             if (ibTimeoutInfinito)
             {
-                request.Timeout = (-1);
+                request.Timeout = Timeout.Infinite;
             }
             else
             {
@@ -128,7 +128,7 @@ namespace Internet
         {
             int li_Porcentagem = 0, li_quanto_lido = 0, li_buffer = 0, liTentativas = 0, li_posicao_barra = 0;
             long ll_quantidade_atual = 0, ll_length = 0, ll_quanto_baixou = 0;
-            string ls_diretorio_removido = "", ls_link_sem_barra = "", ls_diretorio_completo, ls_arquivo_salvar = "";
+            string ls_diretorio_removido = "", ls_diretorio_completo, ls_arquivo_salvar = "";
             double ld_total = 0;
             FileMode aFileMode;
             byte[] buffer;
@@ -149,22 +149,18 @@ namespace Internet
             li_posicao_barra = ls_diretorio_completo.LastIndexOfAny(new char[] { '\\', '/' });
             ls_diretorio_removido = li_posicao_barra > 0 ? ls_diretorio_completo.Substring(0, li_posicao_barra) : "."; //sem pasta, o arquivo fica no diretório atual
             ls_arquivo_salvar = ls_diretorio_completo.Substring(li_posicao_barra + 1);
-            ls_link_sem_barra = as_link;
 
             #region VERIFICAÇÃO DE CONTINUAR DOWNLOAD
             if (File.Exists(ls_diretorio_completo))
             {
                 //EXISTE, LIGA A FLAG APPEND
                 aFileMode = FileMode.Append;
-                FileInfo myFile = new FileInfo(ls_diretorio_completo);
-                ll_quantidade_atual = myFile.Length;
+                ll_quantidade_atual = new FileInfo(ls_diretorio_completo).Length;
 
                 if (ibFazResquestTamanhoArquivo)
                 {
-                    long iFileSize = getFileSize(as_link);
-
                     //SE JÁ ESTÁ BAIXADO TODO O ARQUIVO -- RETORNA OK
-                    if (ll_quantidade_atual == iFileSize)
+                    if (ll_quantidade_atual == getFileSize(as_link))
                     {
                         Status = BAIXADO;
 
@@ -214,7 +210,7 @@ namespace Internet
                         }
                         return;
                     }
-                    #endregion;
+                    #endregion
 
                     if (liTentativas > 0)
                     {
@@ -222,15 +218,15 @@ namespace Internet
                     }
 
                     //request
-                    var lRequest = (HttpWebRequest)WebRequest.Create(ls_link_sem_barra);
+                    var lRequest = (HttpWebRequest)WebRequest.Create(as_link);
 
                     if (!String.IsNullOrEmpty(externalUserAgent))
                     {
-                        lRequest.UserAgent = (externalUserAgent);
+                        lRequest.UserAgent = externalUserAgent;
                     }
                     else if (!String.IsNullOrEmpty(userAgent))
                     {
-                        lRequest.UserAgent = (userAgent);
+                        lRequest.UserAgent = userAgent;
                     }
 
                     if (ll_quantidade_atual > 0 || !ibIgnorarAddRangeTamanhoArquivoZero)
@@ -240,11 +236,11 @@ namespace Internet
 
                     if (ibTimeoutInfinito)
                     {
-                        lRequest.Timeout = (-1);
+                        lRequest.Timeout = Timeout.Infinite;
                     }
                     else
                     {
-                        lRequest.Timeout = (32000);
+                        lRequest.Timeout = 32000;
                     }
 
 
@@ -252,16 +248,16 @@ namespace Internet
 
                     if (this.Proxy != null)
                     {
-                        lRequest.Proxy = (this.Proxy);
+                        lRequest.Proxy = this.Proxy;
                     }
 
-                    Directory.CreateDirectory((ls_diretorio_removido)); //cria o diretório
-                    lostream = new FileStream((ls_diretorio_completo), aFileMode, (FileAccess.Write), (FileShare.ReadWrite));
+                    Directory.CreateDirectory(ls_diretorio_removido); //cria o diretório
+                    lostream = new FileStream(ls_diretorio_completo, aFileMode, FileAccess.Write, FileShare.ReadWrite);
                     lResponse = (HttpWebResponse)lRequest.GetResponse();
-                    Erro(("DOWNLOAD_INICIADO"), (3));
+                    Erro("DOWNLOAD_INICIADO", 3);
                     lsStream = lResponse.GetResponseStream();
 
-                    ll_length = (lResponse.ContentLength);
+                    ll_length = lResponse.ContentLength;
                     ilTamanhoTotal = ll_length;
                 }
                 catch (WebException ex)
@@ -279,14 +275,14 @@ namespace Internet
                     }
 
                     liTentativas++;
-                    Erro(@"DLL Internet->Download->Thread->realizaDownload(): Erro WebException " + (liTentativas).ToString() + " tentativa : " + (ex.Status).ToString() + " - " + ((int)ex.Status).ToString(), 1);
+                    Erro(@"DLL Internet->Download->Thread->realizaDownload(): Erro WebException " + liTentativas.ToString() + " tentativa : " + ex.Status.ToString() + " - " + ((int)ex.Status).ToString(), 1);
                     if (liTentativas == 1)
                     {
-                        Erro(("Ocorrendo falha ao requisitar o endereço de download da atualização. Erro:" + (ex.Status).ToString()), (4));
+                        Erro("Ocorrendo falha ao requisitar o endereço de download da atualização. Erro:" + ex.Status.ToString(), 4);
                     }
                     if (liTentativas == 10)
                     {
-                        Erro(("A aplicação não conseguiu requisitar o endereço de download da atualização (10 tentativas de requisição). Erro : " + (ex.Message)), (2));
+                        Erro("A aplicação não conseguiu requisitar o endereço de download da atualização (10 tentativas de requisição). Erro : " + ex.Message, 2);
                         Status = ERRO;
                         if (AtualizaDownloadStatus != null)
                         {
@@ -297,13 +293,13 @@ namespace Internet
                     if (ex.Status == WebExceptionStatus.ProtocolError)
                     {
                         var lResp = (HttpWebResponse)ex.Response;
-                        Erro((((int)lResp.StatusCode).ToString() + " - " + lResp.StatusCode.ToString()).ToString(), (1));
+                        Erro(((int)lResp.StatusCode).ToString() + " - " + lResp.StatusCode.ToString(), 1);
                     }
                 }
                 catch (Exception ex)
                 {
-                    Erro(@"DLL Internet->Download->Thread->realizaDownload() :" + (ex.Message), 1);
-                    Erro(("Erro ao requisitar arquivo para download"), (2));
+                    Erro(@"DLL Internet->Download->Thread->realizaDownload() :" + ex.Message, 1);
+                    Erro("Erro ao requisitar arquivo para download", 2);
                     Status = ERRO;
                     if (AtualizaDownloadStatus != null)
                     {
@@ -320,7 +316,7 @@ namespace Internet
             {
                 lResponse.Close();
                 lostream.Close();
-                Erro(("O arquivo" + (ls_arquivo_salvar).ToString() + "já existe no diretório."), (2));
+                Erro("O arquivo" + ls_arquivo_salvar + "já existe no diretório.", 2);
                 Status = ERRO;
                 if (AtualizaDownloadStatus != null)
                 {
@@ -333,7 +329,7 @@ namespace Internet
             {
                 //O ARQUIVO INTEIRO VEM DO INÍCIO, ENTÃO A PARTE LOCAL É SUBSTITUÍDA
                 lostream.Close();
-                lostream = new FileStream((ls_diretorio_completo), FileMode.Create, (FileAccess.Write), (FileShare.ReadWrite));
+                lostream = new FileStream(ls_diretorio_completo, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
                 ll_quantidade_atual = 0;
             }
             #endregion
@@ -365,7 +361,7 @@ namespace Internet
                 {
                     lostream.Write(buffer, 0, li_quanto_lido); //Escreve os dados do buffer para o arquivo
 
-                    ll_quanto_baixou += (li_quanto_lido);
+                    ll_quanto_baixou += li_quanto_lido;
 
                     QtBytesLidos += li_quanto_lido;          //Adiciona quanto conseguiu ler para a propriedade.
 
@@ -395,7 +391,7 @@ namespace Internet
 
                     Array.Clear(buffer, 0, buffer.Length);
 
-                    li_quanto_lido = (lsStream.Read(buffer, 0, li_buffer));
+                    li_quanto_lido = lsStream.Read(buffer, 0, li_buffer);
                 }
 
                 if (ll_length > 0 && QtBytesLidos < ll_length)
@@ -405,8 +401,8 @@ namespace Internet
             }
             catch (Exception ex)
             {
-                Erro(@"DLL Internet->Download->Thread->realizaDownload()(Lendo arquivo) :" + (ex.Message), 1);
-                Erro(("Falha ao realizar download do arquivo"), (2));
+                Erro(@"DLL Internet->Download->Thread->realizaDownload()(Lendo arquivo) :" + ex.Message, 1);
+                Erro("Falha ao realizar download do arquivo", 2);
                 lResponse.Close();
                 lostream.Close();
                 Status = ERRO;
@@ -441,12 +437,12 @@ namespace Internet
                 if (QtBytesLidos > 0)
                 {
                     TimeSpan ts = DateTime.Now - DtInicioDownload;
-                    double d = QtBytesLidos / 1024.0f / ts.TotalSeconds;
-                    int i = (int)d;
+                    double ld_velocidade = QtBytesLidos / 1024.0f / ts.TotalSeconds;
+                    int li_velocidade = (int)ld_velocidade;
 
-                    if (i > 0)
+                    if (li_velocidade > 0)
                     {
-                        AtualizaVelocidade((int)d);
+                        AtualizaVelocidade(li_velocidade);
                     }
                 }
                 Thread.Sleep(1000);
