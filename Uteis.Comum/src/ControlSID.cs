@@ -34,7 +34,7 @@ namespace Uteis.Comum
         public static string GetSid()
         {
 
-            string account = WindowsIdentity.GetCurrent().Name.ToString();
+            string account = WindowsIdentity.GetCurrent().Name;
             var sid = IntPtr.Zero;
             var cbSid = 0;
             var referencedDomainName = new StringBuilder();
